@@ -42,7 +42,7 @@ namespace Artech.TemplateEngine
 
 	public interface ITemplateInterface
 	{
-		Artech.Helper.PropertyTable PropertiesObject { get; set; }
+		Artech.Helper.PropertyTable PropertiesObject { get; }
 		void RenderCode(TextWriter writer);
 	}
 
