@@ -298,7 +298,7 @@ namespace Artech.TemplateEngine
 			this.Write(writer, "// Write titles\r\n");
 			// Title columns are counted only for visible nodes. The row loop below must apply the
 			// same visibility test so each value lands under its title.
-			int mCtridx = 0;
+			int mColumnIndex = 0;
 			foreach (XmlNode mNode in mDktExportExcelParameters.LayoutNode.SelectNodes("attributes/*"))
 			{
 				// "excelVisible" true always shows the column. "<default>" defers to "visible".
@@ -309,14 +309,14 @@ namespace Artech.TemplateEngine
 				     ))
 				{
 					this.Write(writer, "&ExcelDocument.Cells(&CellRow, &FirstColumn + ");
-					this.Write(writer, mCtridx);
+					this.Write(writer, mColumnIndex);
 					this.Write(writer, ").Bold = Boolean.True\r\n");
 					this.Write(writer, "&ExcelDocument.Cells(&CellRow, &FirstColumn + ");
-					this.Write(writer, mCtridx);
+					this.Write(writer, mColumnIndex);
 					this.Write(writer, ").Text = '");
 					this.Write(writer, Global.NodeDescription(mNode));
 					this.Write(writer, "'\r\n");
-					mCtridx++;
+					mColumnIndex++;
 				}
 			}
 			this.Write(writer, mDktExportExcelParameters.TemplateHelper.GetObjectStandardEventStartCode(StandardEvent.Execution));
@@ -471,7 +471,7 @@ namespace Artech.TemplateEngine
 			// The row counter is advanced before writing, so the first record goes one row below
 			// the titles.
 			this.Write(writer, "\t&CellRow += 1\r\n");
-			mCtridx = 0;
+			mColumnIndex = 0;
 			// Must match the titles loop in both node selection and visibility test, or values
 			// shift under the wrong column titles.
 			foreach (XmlNode mNode in mDktExportExcelParameters.LayoutNode.SelectNodes("attributes/*"))
@@ -492,14 +492,14 @@ namespace Artech.TemplateEngine
 					else if (mDT==eDBType.DATE || mDT==eDBType.DATETIME) mType = "Date"; else mValue = mValue + ".ToString()";
 					this.Write(writer, "\t");
 					this.Write(writer, "&ExcelDocument.Cells(&CellRow, &FirstColumn + ");
-					this.Write(writer, mCtridx);
+					this.Write(writer, mColumnIndex);
 					this.Write(writer, ").");
  					this.Write(writer, mType);
  					this.Write(writer, " ");
  					this.Write(writer, "= ");
 					this.Write(writer, mValue);
 					this.Write(writer, "\r\n");
-					mCtridx++;
+					mColumnIndex++;
 				}
 			}
 			this.Write(writer, "EndSub\r\n");
