@@ -399,17 +399,17 @@ namespace Artech.TemplateEngine
 				}
 				this.Write(writer, PuntoExe.Patterns.PXTools.Helper.TextFunctions.Indent(mDktExportExcelParameters.TemplateHelper.GetObjectWhereConditions(), 1));
 				this.Write(writer, "\r\n");
-				// Generate LMD
-				string mLMD = "";
+				// Generate the Defined By attributes
+				string mDefinedBy = "";
 				foreach (XmlNode mNode in mDktExportExcelParameters.LayoutNode.SelectNodes("attributes//attribute"))
 				{
-					mLMD = mLMD + Global.NodeName(mNode) + " ";
+					mDefinedBy = mDefinedBy + Global.NodeName(mNode) + " ";
 				}
-				if (mLMD!=string.Empty)
+				if (mDefinedBy!=string.Empty)
 				{
 					this.Write(writer, "\t");
 					this.Write(writer, "Defined By ");
-					this.Write(writer, mLMD);
+					this.Write(writer, mDefinedBy);
 					this.Write(writer, "\r\n");
 				}
 			}
