@@ -362,7 +362,7 @@ namespace Artech.TemplateEngine
 			this.Write(writer, mDktExportExcelParameters.TemplateHelper.GetObjectStandardEventStartCode(StandardEvent.Load));
 			this.Write(writer, "\r\n");
 			// Loop logic								
-			string mForLoop = "// Load command simulation.\r\n" + 
+			string mExcelLoadCall = "// Load command simulation.\r\n" + 
 				"Do 'Excel Load'\r\n";
 			if (mMustWriteForEach)
 			{
@@ -421,7 +421,7 @@ namespace Artech.TemplateEngine
 				// Parse receives the 'Excel Load' call as the replacement for a Load command in
 				// user code. When it returns true, that code already makes the call, and the
 				// default call below is skipped.
-				mMustEncapsulateCode = CommandCode.Parse(mOriginalLDCode, "Load", "\r\n" + mForLoop + "\r\n", ref mLDOption);
+				mMustEncapsulateCode = CommandCode.Parse(mOriginalLDCode, "Load", "\r\n" + mExcelLoadCall + "\r\n", ref mLDOption);
 				this.Write(writer, "\r\n\t");
 				this.Write(writer, "// Generic Load Code\r\n");
 				this.Write(writer, PuntoExe.Patterns.PXTools.Helper.TextFunctions.Indent(mLDOption, 1));
@@ -448,7 +448,7 @@ namespace Artech.TemplateEngine
 			// write no rows.
 			if (mMustWriteForEach && !mMustEncapsulateCode)
 			{
-				this.Write(writer, PuntoExe.Patterns.PXTools.Helper.TextFunctions.Indent(mForLoop, 1));
+				this.Write(writer, PuntoExe.Patterns.PXTools.Helper.TextFunctions.Indent(mExcelLoadCall, 1));
 				this.Write(writer, "\r\n");
 			}
 			if (mMustWriteForEach)
