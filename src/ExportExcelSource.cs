@@ -417,14 +417,14 @@ namespace Artech.TemplateEngine
 			string mOriginalLDCode = mDktExportExcelParameters.CodesData.GetCodeData("Load");
 			if (mOriginalLDCode!=String.Empty) 
 			{
-				string mLDOption = "";
+				string mLDCode = "";
 				// Parse receives the 'Excel Load' call as the replacement for a Load command in
 				// user code. When it returns true, that code already makes the call, and the
 				// default call below is skipped.
-				mMustEncapsulateCode = CommandCode.Parse(mOriginalLDCode, "Load", "\r\n" + mExcelLoadCall + "\r\n", ref mLDOption);
+				mMustEncapsulateCode = CommandCode.Parse(mOriginalLDCode, "Load", "\r\n" + mExcelLoadCall + "\r\n", ref mLDCode);
 				this.Write(writer, "\r\n\t");
 				this.Write(writer, "// Generic Load Code\r\n");
-				this.Write(writer, PuntoExe.Patterns.PXTools.Helper.TextFunctions.Indent(mLDOption, 1));
+				this.Write(writer, PuntoExe.Patterns.PXTools.Helper.TextFunctions.Indent(mLDCode, 1));
 				this.Write(writer, "\r\n");
 			}
 			if (mDktExportExcelParameters.HasCustomVariables)
