@@ -327,7 +327,7 @@ namespace Artech.TemplateEngine
 			this.Write(writer, "\r\n");
 			this.Write(writer, mDktExportExcelParameters.TemplateHelper.GetObjectStandardEventEndCode(StandardEvent.Execution));
 			this.Write(writer, "\r\n");
-			// Inizializaci?n de variables del Main
+			// Inizialización de variables del Main
 			bool mMustAssignIn = true;
 			foreach (XmlNode mFilterVariableNode in mDktExportExcelParameters.FilterVariables)
 			{
